@@ -95,7 +95,7 @@ namespace UnityEngine {
         Transform parent;
 
         public Vector3 localPosition;
-        public Vector3 localScale = new Vector3(1, 1, 1);
+        public Vector3 localScale;
 
         public int childCount => children.Count;
 
