@@ -219,6 +219,8 @@ public class Controller : MonoBehaviour {
             }
         }
 
+        removeCountTime += Time.deltaTime;
+
     }
 
     void OnGUI() {
@@ -227,9 +229,8 @@ public class Controller : MonoBehaviour {
 
         // For Controller
         string[] deviceNameArray = Input.GetJoystickNames();
-        // OnGUI runs once per GUI event, so this timer and the axis sampling below can advance
-        // more than once per frame.
-        removeCountTime += Time.deltaTime;
+        // OnGUI runs once per GUI event, so the axis sampling below can run more than once per
+        // frame. The fade timer advances once per frame, in Update.
         // Once two seconds pass with no new entry, the oldest entry of each list goes. The final
         // one is blanked rather than removed.
         if (removeCountTime > 2) {
