@@ -70,13 +70,10 @@ public class Controller : MonoBehaviour {
         spriteLight = new Sprite[buttonSize + 2];
 
         string imageNamePass = "Images/VRbox_btn_";
-        string imageNameTempPass;
         for (int i = 0; i < buttonSize; i++)
         {
-            imageNameTempPass = imageNamePass + i.ToString() + "D";
-            spriteDim[i] = Resources.Load<Sprite>(imageNameTempPass);
-            imageNameTempPass = imageNamePass + i.ToString() + "L";
-            spriteLight[i] = Resources.Load<Sprite>(imageNameTempPass);
+            spriteDim[i] = Resources.Load<Sprite>(imageNamePass + i.ToString() + "D");
+            spriteLight[i] = Resources.Load<Sprite>(imageNamePass + i.ToString() + "L");
         }
 
         spriteDim[buttonSize] = Resources.Load<Sprite>(imageNamePass + "B1D");
