@@ -69,17 +69,17 @@ public class Controller : MonoBehaviour {
         spriteDim = new Sprite[buttonSize + 2];
         spriteLight = new Sprite[buttonSize + 2];
 
-        string imageNamePass = "Images/VRbox_btn_";
+        string imageNamePath = "Images/VRbox_btn_";
         for (int i = 0; i < buttonSize; i++)
         {
-            spriteDim[i] = Resources.Load<Sprite>(imageNamePass + i.ToString() + "D");
-            spriteLight[i] = Resources.Load<Sprite>(imageNamePass + i.ToString() + "L");
+            spriteDim[i] = Resources.Load<Sprite>(imageNamePath + i.ToString() + "D");
+            spriteLight[i] = Resources.Load<Sprite>(imageNamePath + i.ToString() + "L");
         }
 
-        spriteDim[buttonSize] = Resources.Load<Sprite>(imageNamePass + "B1D");
-        spriteLight[buttonSize] = Resources.Load<Sprite>(imageNamePass + "B1L");
-        spriteDim[buttonSize + 1] = Resources.Load<Sprite>(imageNamePass + "B2D");
-        spriteLight[buttonSize + 1] = Resources.Load<Sprite>(imageNamePass + "B2L");
+        spriteDim[buttonSize] = Resources.Load<Sprite>(imageNamePath + "B1D");
+        spriteLight[buttonSize] = Resources.Load<Sprite>(imageNamePath + "B1L");
+        spriteDim[buttonSize + 1] = Resources.Load<Sprite>(imageNamePath + "B2D");
+        spriteLight[buttonSize + 1] = Resources.Load<Sprite>(imageNamePath + "B2L");
 
         for (int i = 0; i < buttonSize; i++)
         {
